@@ -707,13 +707,13 @@ namespace ColorLibrarian {
 				if ( input.Length != 6 ) {
 					return;
 				}
-				UnWire();
 				int ur = DeHex ( input.Substring(0,2) );
 				int ug = DeHex ( input.Substring(2,2) );
 				int ub = DeHex ( input.Substring(4) );
 				R.Value = ur;
 				G.Value = ug;
 				B.Value = ub;
+				UnWire();
 				UpdateAll();
 			} catch {
 			}
@@ -745,10 +745,10 @@ namespace ColorLibrarian {
 				int ur = int.Parse ( sp[0] );
 				int ug = int.Parse ( sp[1] );
 				int ub = int.Parse ( sp[2] );
-				UnWire();
 				R.Value = ur;
 				G.Value = ug;
 				B.Value = ub;
+				UnWire();
 				UpdateAll();
 			} catch {
 			}
