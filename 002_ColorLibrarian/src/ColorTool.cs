@@ -793,9 +793,9 @@ namespace ColorLibrarian {
 		}
 		private void menuItem2_Click(object sender, System.EventArgs e) {
 			Random r = new Random( DateTime.Now.Millisecond );
-			R.Value = r.Next(0,255);
-			G.Value = r.Next(0,255);
-			B.Value = r.Next(0,255);
+			R.Value = r.Next(0,256);
+			G.Value = r.Next(0,256);
+			B.Value = r.Next(0,256);
 			last = DateTime.Now.AddMilliseconds(-500);
 			UpdateAll();
 		}
