@@ -760,9 +760,9 @@ namespace ColorLibrarian {
 
 		private void button1_Click(object sender, System.EventArgs e) {
 			Color cc = ReverseColor(RGB.BackColor);
-			R.Value = (int)cc.R;
-			G.Value = (int)cc.G;
-			B.Value = (int)cc.B;
+			R.Value = cc.R;
+			G.Value = cc.G;
+			B.Value = cc.B;
 
 			// The menu caption flips to its mirror image on each use, showing whether the colour
 			// is currently inverted.
@@ -780,9 +780,9 @@ namespace ColorLibrarian {
 			if ( e.Button == MouseButtons.Right ) {
 				colorDialog1.Color = RGB.BackColor;
 				if ( colorDialog1.ShowDialog( this ) == DialogResult.OK ) {
-					R.Value = (int)colorDialog1.Color.R;
-					G.Value = (int)colorDialog1.Color.G;
-					B.Value = (int)colorDialog1.Color.B;
+					R.Value = colorDialog1.Color.R;
+					G.Value = colorDialog1.Color.G;
+					B.Value = colorDialog1.Color.B;
 					UpdateAll();
 				}
 			}
@@ -805,9 +805,9 @@ namespace ColorLibrarian {
 		}
 		private void menuItem4_Click(object sender, System.EventArgs e) {
 			Color cc = undo.Undo();
-			R.Value = (int)cc.R;
-			G.Value = (int)cc.G;
-			B.Value = (int)cc.B;
+			R.Value = cc.R;
+			G.Value = cc.G;
+			B.Value = cc.B;
 			// Backdated so UpdateAll records the restored colour at once.
 			last = DateTime.Now.AddMilliseconds(-500);
 			UpdateAll();
@@ -818,9 +818,9 @@ namespace ColorLibrarian {
 		}
 		private void menuItem5_Click(object sender, System.EventArgs e) {
 			Color cc = undo.Redo();
-			R.Value = (int)cc.R;
-			G.Value = (int)cc.G;
-			B.Value = (int)cc.B;
+			R.Value = cc.R;
+			G.Value = cc.G;
+			B.Value = cc.B;
 			// Moving last forward keeps UpdateAll from recording the redone colour as a new entry.
 			last = DateTime.Now.AddMilliseconds(500);
 			UpdateAll();
@@ -850,9 +850,9 @@ namespace ColorLibrarian {
 			if ( e.Button == MouseButtons.Right ) {
 				colorDialog1.Color = RGB.BackColor;
 				if ( colorDialog1.ShowDialog( this ) == DialogResult.OK ) {
-					R.Value = (int)colorDialog1.Color.R;
-					G.Value = (int)colorDialog1.Color.G;
-					B.Value = (int)colorDialog1.Color.B;
+					R.Value = colorDialog1.Color.R;
+					G.Value = colorDialog1.Color.G;
+					B.Value = colorDialog1.Color.B;
 					UpdateAll();
 				}
 			}
