@@ -39,8 +39,7 @@ namespace DralaLin.ColorLibrarian
         public int Add(ColorGroup value)
         {
             // Returns the zero-based position of the new item, which equals Count before the call.
-            int i = List.Add(value);
-            return i;
+            return List.Add(value);
         }
 
         public void AddRange(ColorGroup[] value)

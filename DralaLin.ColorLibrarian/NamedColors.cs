@@ -35,8 +35,7 @@ namespace DralaLin.ColorLibrarian
         /// The index returned is the old Count, e.g. 3 for a list that held three colours.
         /// </summary>
         public int Add(NamedColor value)  {
-            int i = List.Add(value);
-            return i;
+            return List.Add(value);
         }
 
         public void AddRange(NamedColor[] value)  {
