@@ -536,7 +536,7 @@ namespace ColorLibrarian {
 		/// </summary>
 		private string DoHex ( int xor ) {
 			string o = xor.ToString("x");
-			if ( xor < 16 ) o = "0".ToString() + o;
+			if ( xor < 16 ) o = "0" + o;
 			if ( xor == 0 ) o = "00";
 			return o.ToUpper();
 		}
@@ -625,8 +625,7 @@ namespace ColorLibrarian {
 				if ( RHex.Text.Length != 2 ) {
 					return;
 				}
-				int rv = DeHex ( RHex.Text );
-				R.Value = rv;
+				R.Value = DeHex ( RHex.Text );
 				UpdateAll();
 			} catch {
 			}
@@ -637,8 +636,7 @@ namespace ColorLibrarian {
 				if ( GHex.Text.Length != 2 ) {
 					return;
 				}
-				int rv = DeHex ( GHex.Text );
-				G.Value = rv;
+				G.Value = DeHex ( GHex.Text );
 				UpdateAll();
 			} catch {
 			}
@@ -650,8 +648,7 @@ namespace ColorLibrarian {
 				if ( BHex.Text.Length != 2 ) {
 					return;
 				}
-				int rv = DeHex ( BHex.Text );
-				B.Value = rv;
+				B.Value = DeHex ( BHex.Text );
 				UpdateAll();
 			} catch {
 			}
