@@ -534,10 +534,10 @@ namespace ColorLibrarian {
 		/// <summary>
 		/// Gives two uppercase digits for 0..255, so 10 becomes "0A" and 255 becomes "FF".
 		/// </summary>
-		private string DoHex ( int xor ) {
-			string o = xor.ToString("x");
-			if ( xor < 16 ) o = "0" + o;
-			if ( xor == 0 ) o = "00";
+		private string DoHex ( int value ) {
+			string o = value.ToString("x");
+			if ( value < 16 ) o = "0" + o;
+			if ( value == 0 ) o = "00";
 			return o.ToUpper();
 		}
 
