@@ -316,7 +316,7 @@ namespace ColorLibrarian {
 			this.menuItem1.Index = 0;
 			this.menuItem1.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.menuItem1.Text = "Rever&se";
-			this.menuItem1.Click += new System.EventHandler(this.button1_Click);
+			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
 			// 
 			// contextMenu1
 			// 
@@ -752,10 +752,10 @@ namespace ColorLibrarian {
 		}
 		
 		public void Reverse () {
-			button1_Click(this, EventArgs.Empty );
+			menuItem1_Click(this, EventArgs.Empty );
 		}
 
-		private void button1_Click(object sender, System.EventArgs e) {
+		private void menuItem1_Click(object sender, System.EventArgs e) {
 			Color cc = ReverseColor(RGB.BackColor);
 			R.Value = cc.R;
 			G.Value = cc.G;
